@@ -7,7 +7,7 @@ public class EmitParticleRing : MonoBehaviour
     public Vector3 localVelocity;
     public Vector3 worldVelocity;
     public Rangef amount = new Rangef(10, 20);
-    public RangeColor color = new RangeColor();
+    public Gradient color = new Gradient();
     public Rangef energy = new Rangef(1, 3);
     public Rangef radius = new Rangef(0.9f,1.1f);
     public Rangef size = new Rangef(0.9f,1.1f);
