@@ -236,8 +236,11 @@ public class Portal : ToggleableScript {
 		m.SetRow(3, new Vector4(0, 0, -1, 0));
 		
 		camera.projectionMatrix = m;
+		camera.cullingMask = manager.cullingMask;
 		
+		manager.BeginPortalRender();
 		camera.Render();
+		manager.EndPortalRender();
 	}
 	
 	/// <summary>
