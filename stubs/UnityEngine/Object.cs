@@ -44,24 +44,19 @@ namespace UnityEngine
 			return m;
 		}
 
-		// Calls the named method on one component; false when it has none.
-		internal static bool Call(Component c, string name, object value, out object result) {
-			result = null;
+		// Calls the named method on one component, with the value if it takes one; false when it
+		// has none. A returned IEnumerator runs as a coroutine.
+		internal static bool Call(Component c, string name, object value = null) {
 			MethodInfo m = Find(c.GetType(), name);
 			if (m == null) {
 				return false;
 			}
 			object[] args = m.GetParameters().Length == 0 ? null : new object[] { value };
-			result = m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null);
-			if (result is IEnumerator && c is MonoBehaviour) {
-				((MonoBehaviour)c).StartCoroutine((IEnumerator)result);
+			IEnumerator routine = m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null) as IEnumerator;
+			if (routine != null && c is MonoBehaviour) {
+				((MonoBehaviour)c).StartCoroutine(routine);
 			}
 			return true;
-		}
-
-		internal static bool Call(Component c, string name, object value = null) {
-			object result;
-			return Call(c, name, value, out result);
 		}
 
 		internal static void Awaken(Component c) {

@@ -32,17 +32,16 @@ namespace UnityEngine
 	{
 		public Color color = Color.white;
 		public Texture mainTexture;
-		Dictionary<string, Matrix4x4> matrices = new Dictionary<string, Matrix4x4>();
 
 		public Material() { }
 
 		public Material(Material source) {
 			color = source.color;
 			mainTexture = source.mainTexture;
-			matrices = new Dictionary<string, Matrix4x4>(source.matrices);
 		}
 
-		public void SetMatrix(string propertyName, Matrix4x4 matrix) { matrices[propertyName] = matrix; }
+		// No shader reads it here.
+		public void SetMatrix(string propertyName, Matrix4x4 matrix) { }
 	}
 
 	public class Mesh : Object
