@@ -12,7 +12,7 @@ public class MultiPortal : Portal {
 
 	/// <summary>
 	/// A negative tag resumes cycling through the exits. Any other tag stops cycling and pins the
-	/// exit at that index.
+	/// exit at that index. An enabled portal is disabled first, so OnEnable applies the new mode.
 	/// </summary>
 	public override void OnToggleOn (int tag) {
 		if (tag < 0) {
@@ -21,6 +21,7 @@ public class MultiPortal : Portal {
 			rotate = false;
 			index = tag;
 		}
+		enabled = false;
 		base.OnToggleOn (tag);
 	}
 

@@ -65,6 +65,12 @@ public class ProgressManager : SingletonScript<ProgressManager> {
 
 	public void PuzzleCompleted() {
 		Debug.Log ("You have completed this puzzle!");
+		// After a level's last scene the next level starts from its first (the first level after
+		// the last); setCurrent(null) leaves the index at -1, so GetNextScene reads scene 0.
+		if (currentLevel.CurrentScene() == currentLevel.sceneNames[currentLevel.sceneNames.Length - 1]) {
+			currentLevel = levels[(Array.IndexOf(levels, currentLevel) + 1) % levels.Length];
+			currentLevel.setCurrent(null);
+		}
 		string nextScene = currentLevel.GetNextScene();
 		Debug.Log("Next scene is "+nextScene);
 		Application.LoadLevel(nextScene);

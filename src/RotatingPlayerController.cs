@@ -67,12 +67,13 @@ public class RotatingPlayerController : Script
             currentTurnSpeed = sideways * rotateSpeed;
         }
 
-        // Velocity is written every step, so with no input the body coasts as moveDirection
-        // decays.
+        // Horizontal velocity is written every step, so with no input the body coasts as
+        // moveDirection decays; the vertical part is kept, so gravity still pulls it down.
         Vector3 velocity = moveDirection * currentSpeed;
+        velocity.y = rb.velocity.y;
         rb.velocity = velocity;
 
-        rb.angularVelocity = new Vector3(0, currentTurnSpeed, 0);
+        rb.angularVelocity = new Vector3(0, currentTurnSpeed * Mathf.Deg2Rad, 0);
 
         // Per-step decay: after 10 steps without input, 0.9^10 leaves about 35% of the velocity.
         moveDirection *= moveDamping;

@@ -79,7 +79,9 @@ public class LevelObjectTests
 		progress.levels = new Level[] {
 			new Level { name = "Intro", sceneNames = new string[] { "0-1" } },
 			new Level { name = "World 1", sceneNames = new string[] { "1-1", "1-2", "1-3" } },
+			new Level { name = "World 2", sceneNames = new string[] { "2-1" } },
 		};
+		Object.DontDestroyOnLoad(progress.gameObject);
 		GameObject player = Scenes.Box("Player", new Vector3(10, 0, 0), false, typeof(Player), typeof(Rigidbody));
 		player.rigidbody.useGravity = false;
 		GameObject goal = Scenes.Box("Goal", Vector3.zero, true, typeof(TriggerLevelComplete));
@@ -90,6 +92,12 @@ public class LevelObjectTests
 		Engine.Step();
 		Assert.Equal("1-3", Application.loadedLevelName);
 		Assert.False(goal);
+
+		// A level's last scene moves on to the next level; the last level's, to the first.
+		progress.PuzzleCompleted();
+		Assert.Equal("2-1", Application.loadedLevelName);
+		progress.PuzzleCompleted();
+		Assert.Equal("0-1", Application.loadedLevelName);
 	}
 
 	[Fact]

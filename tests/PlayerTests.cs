@@ -122,7 +122,7 @@ public class PlayerTests
 		Rigidbody rb = rpc.rigidbody;
 		Assert.Equal(7 * 0.2f, rb.velocity.z, 3);
 		Assert.Equal(0, rb.velocity.x, 3);
-		Assert.Equal(new Vector3(0, 300, 0), rb.angularVelocity);
+		Assert.Equal(new Vector3(0, 300 * Mathf.Deg2Rad, 0), rb.angularVelocity);
 		Assert.NotEqual(0, rpc.transform.eulerAngles.y);
 
 		Input.SetAxis("Vertical", 0);
@@ -130,6 +130,8 @@ public class PlayerTests
 		Engine.Step();
 		// Coasting: the last direction decays by moveDamping, the turn by turnDamping.
 		Assert.Equal(7 * 0.2f * 0.9f, rb.velocity.z, 3);
-		Assert.Equal(300 * 0.8f, rb.angularVelocity.y, 3);
+		Assert.Equal(300 * Mathf.Deg2Rad * 0.8f, rb.angularVelocity.y, 3);
+		// Off any floor it keeps falling under gravity.
+		Assert.Equal(2 * Physics.gravity.y * Time.fixedDeltaTime, rb.velocity.y, 3);
 	}
 }

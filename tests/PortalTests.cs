@@ -142,6 +142,13 @@ public class PortalTests
 		multi.OnToggleOn(-1);
 		Engine.Step();
 		Assert.Same(b, multi.exit);
+
+		// A pin while still enabled and cycling holds too.
+		multi.OnToggleOn(1);
+		Engine.Step();
+		Assert.Same(c, multi.exit);
+		Scenes.Steps(5);
+		Assert.Same(c, multi.exit);
 	}
 
 	[Fact]
