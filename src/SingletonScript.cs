@@ -13,11 +13,11 @@ public class SingletonScript<T> : Script where T : UnityEngine.Object
             // Cached until the next level load clears it.
             if (instance != null)
                 return instance;
-            var whatever = FindObjectsOfType<T>();
-            if (whatever.Length > 1)
+            var found = FindObjectsOfType<T>();
+            if (found.Length > 1)
                 Util.FatalError("More than one " + typeof(T) + " is in the scene!");
             // With none in the scene, indexing the empty array throws.
-            instance = whatever[0];
+            instance = found[0];
             return instance;
         }
     }
