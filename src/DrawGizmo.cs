@@ -6,8 +6,7 @@ public class DrawGizmo : MonoBehaviour
 
     void OnDrawGizmos()
     {
-        Color color = new Color(1, 1, 1, 1);
-        Gizmos.color = color;
+        Gizmos.color = Color.white;
         // The icon file is gizmoName plus ".psd", looked up in the Gizmos folder.
         Gizmos.DrawIcon(transform.position, gizmoName + ".psd");
     }

@@ -15,7 +15,7 @@ public class PortalManager : SingletonScript<PortalManager> {
 	float alpha = 1;
 	bool playerDidTeleport = false;
 	
-	static Vector3 uniformScale = new Vector3(1, 1, 1);
+	static Vector3 uniformScale = Vector3.one;
 	
 	public float globalAlpha {
 		get { return alpha; }
