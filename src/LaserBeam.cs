@@ -29,7 +29,7 @@ public class LaserBeam : Script
 		
 		RaycastHit hit;
 		// When nothing is hit, hit.collider stays null and the segment runs to end.
-		Physics.Raycast(start, direction, out hit, distance, (int) layerMask);
+		Physics.Raycast(start, direction, out hit, distance, layerMask);
 		
 		Collider c = hit.collider;
 		if (c) {

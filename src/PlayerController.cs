@@ -112,8 +112,7 @@ public class PlayerController : Script {
 			float v = Input.GetAxisRaw("Vertical");
 			float h = Input.GetAxisRaw("Horizontal");
 			
-			Vector3 normIV = new Vector3(h, 0, v);
-			return normIV;
+			return new Vector3(h, 0, v);
 		}
 	}
 	
